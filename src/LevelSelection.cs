@@ -122,8 +122,8 @@ public class LevelSelection : MonoBehaviour
 	}
 
 	public void lockCheck (int i){
-
-
+		lockImage = GameObject.Find("Levels").transform.GetChild(i - 1).GetChild(0).gameObject;
+		lockImage.SetActive (false);
 	}
 
 	/// <summary>

@@ -51,6 +51,11 @@ public class Player : MonoBehaviour
         {
             Invoke("Lose", 1f);
         }
+
+        if (other.gameObject.tag == "Finish")
+        {
+            Win();
+        }
     }
 
 	void Win(){
