@@ -18,6 +18,7 @@ public class GameTests
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1f;
 		AudioListener.volume = 1f;
+		Engine.quit = false;
 		MainMenu.splashFirstTime = false;
 		MainMenu.soundIsFirstTime = true;
 	}
@@ -103,7 +104,6 @@ public class GameTests
 		Load("MainMenu");
 		MainMenu menu = Find<MainMenu>("MainMenu");
 		string printed = Printed(() => { menu.More(); menu.RateUs(); menu.Quit(); });
-		Engine.quit = false;
 		Assert.Contains("developer?id=Example+Publisher+One", printed);
 		Assert.Contains("details?id=" + Application.bundleIdentifier, printed);
 		Assert.Contains("Application quit", printed);
