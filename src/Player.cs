@@ -6,10 +6,10 @@ using UnityEngine.SceneManagement;
 
 public class Player : MonoBehaviour
 {
-    GameObject canvas;
+    GameObject fpsRig;
     void Start ()
     {
-        canvas = canvas = GameObject.Find("CF2-Realistic-FPS-Prefab-Rig");
+        fpsRig = GameObject.Find("CF2-Realistic-FPS-Prefab-Rig");
 
         // The boat cutscene objects stay hidden until the player reaches BoatTrigger.
         for (int i = 0; i < GameObject.Find("Boat2").transform.childCount; i++)
@@ -37,7 +37,7 @@ public class Player : MonoBehaviour
             Destroy(other.gameObject);
             Debug.Log("SolsalorBoat");
             GameObject.Find("Boat2").GetComponent<Animator>().enabled = true;
-            canvas.SetActive(false);
+            fpsRig.SetActive(false);
             for (int i = 0; i < GameObject.Find("Boat2").transform.childCount; i++)
             {
                 GameObject.Find("Boat2").transform.GetChild(i).gameObject.SetActive(true);
@@ -79,7 +79,7 @@ public class Player : MonoBehaviour
         // again. The Enemy2 children are then activated.
         yield return new WaitForSeconds(7);
         this.gameObject.transform.position = new Vector3(651.78f, -18.01f, -181.06f);
-        canvas.SetActive(true);
+        fpsRig.SetActive(true);
  
         // Enable AI
         GameObject.Find("Boat2").gameObject.SetActive(false);
