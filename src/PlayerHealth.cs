@@ -4,14 +4,14 @@ using UnityEngine.AI;
 
 public class PlayerHealth : MonoBehaviour
 {
-    GameObject playerHealth;
+    GameObject healthBar;
 
     public float currentHealth;
     public float maxHealth;
     // Start is called before the first frame update
     void Start()
     {
-        playerHealth = GameObject.Find("FillBar");
+        healthBar = GameObject.Find("FillBar");
     }
 
     // Update is called once per frame
@@ -19,7 +19,7 @@ public class PlayerHealth : MonoBehaviour
     {
         currentHealth = gameObject.GetComponent<FPSPlayer>().hitPoints;
         // Bar fill is current over max, so 50 of 100 gives 0.5. maxHealth must not be 0.
-        playerHealth.GetComponent<Image>().fillAmount = currentHealth / maxHealth;
+        healthBar.GetComponent<Image>().fillAmount = currentHealth / maxHealth;
 
         // Health of 1 or below counts as dead here, not just 0. Lose is queued every frame while
         // this holds.
