@@ -25,13 +25,13 @@ public class LevelSelection : MonoBehaviour
     }
 
 	/// <summary>
-	/// a is the level number sent by the button. It is stored on GameManager before the Gameplay
+	/// level is the number sent by the button. It is stored on GameManager before the Gameplay
 	/// scene loads.
 	/// </summary>
-	public void levelToLoad (int a)
+	public void levelToLoad (int level)
 	{
-		numLevel = a;
-		GameManager.Instance.selected_Level = a;
+		numLevel = level;
+		GameManager.Instance.selected_Level = level;
 		Debug.Log (GameManager.Instance.selected_Level);
 		loading.SetActive (true);
 		StartCoroutine (GoToTheGameplay ());
