@@ -69,7 +69,7 @@ public class GunSelection : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") - 60);
             PlayerPrefs.SetInt("BuyAk47", 1);
-            GameObject.Find("GunDetails").transform.GetChild(1).transform.GetChild(0).gameObject.SetActive(false); ;
+            GameObject.Find("GunDetails").transform.GetChild(1).transform.GetChild(0).gameObject.SetActive(false);
             playButton.SetActive(true);
         }
     }
@@ -81,7 +81,7 @@ public class GunSelection : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") - 90);
             PlayerPrefs.SetInt("BuyM4", 1);
-            GameObject.Find("GunDetails").transform.GetChild(2).transform.GetChild(0).gameObject.SetActive(false); ;
+            GameObject.Find("GunDetails").transform.GetChild(2).transform.GetChild(0).gameObject.SetActive(false);
             playButton.SetActive(true);
         }
     }
@@ -93,7 +93,7 @@ public class GunSelection : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") - 130);
             PlayerPrefs.SetInt("BuyMP5", 1);
-            GameObject.Find("GunDetails").transform.GetChild(3).transform.GetChild(0).gameObject.SetActive(false); ;
+            GameObject.Find("GunDetails").transform.GetChild(3).transform.GetChild(0).gameObject.SetActive(false);
             playButton.SetActive(true);
         }
     }
@@ -105,7 +105,7 @@ public class GunSelection : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") - 160);
             PlayerPrefs.SetInt("BuyShotgun", 1);
-            GameObject.Find("GunDetails").transform.GetChild(4).transform.GetChild(0).gameObject.SetActive(false); ;
+            GameObject.Find("GunDetails").transform.GetChild(4).transform.GetChild(0).gameObject.SetActive(false);
             playButton.SetActive(true);
         }
     }
@@ -117,7 +117,7 @@ public class GunSelection : MonoBehaviour
         {
             PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") - 250);
             PlayerPrefs.SetInt("BuySniper", 1);
-            GameObject.Find("GunDetails").transform.GetChild(5).transform.GetChild(0).gameObject.SetActive(false); ;
+            GameObject.Find("GunDetails").transform.GetChild(5).transform.GetChild(0).gameObject.SetActive(false);
             playButton.SetActive(true);
         }
     }
